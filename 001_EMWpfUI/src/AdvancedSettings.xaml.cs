@@ -606,14 +606,16 @@ namespace EMWpfUI
             }
         }
         /// <summary>
-        /// Dust cleaning keeps no state in this window; the handler only sends its code. The lock
-        /// then depends on whether the dust window exists.
+        /// Dust cleaning keeps no state in this window. The handler sends its code and, since the
+        /// dust window exists once SendMessage returns, raises the lock; tm_Tick lifts it.
         /// </summary>
         private void FanDustOpen_Button(object sender, RoutedEventArgs e)  //除塵清灰 開啟
         {
             if (DustIsOpen())
             {
                 MessageEM(0x0011, "");
+                DustUIClose(true);
+                bDustClose = true;
             }
         }
 
@@ -706,6 +708,8 @@ namespace EMWpfUI
             if (DustIsOpen())
             {
                 MessageEM(0x0011, "");
+                DustUIClose(true);
+                bDustClose = true;
             }
         }
 

@@ -455,10 +455,10 @@ namespace EMWpfUI
                     if (EMMode1 == "3")
                     {
                         PointerAnimation(120);
-                        BicycleButton.IsEnabled = true;
-                        BeetleButton.IsEnabled = true;
-                        SportscarButton.IsEnabled = true;
-                        RocketButton.IsEnabled = false;
+                        BicycleButtonClose.IsEnabled = true;
+                        BeetleButtonClose.IsEnabled = true;
+                        SportscarButtonClose.IsEnabled = true;
+                        RocketButtonClose.IsEnabled = false;
                         PointerImage.Visibility = Visibility.Visible;
                         RoctetStart = true;
                     }
