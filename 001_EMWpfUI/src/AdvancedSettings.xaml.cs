@@ -32,6 +32,7 @@ namespace EMWpfUI
             // characters. A '1' is what the Close handlers store, and it pairs with the Open
             // button being shown. For example, "101" shows Open for HDD and DDR and Close for ALS.
             ADVSTATUS = AdvancedSettings.GetValue("ADVSTATUS").ToString();   
+            AdvancedSettings.Close();
            
             // Parent turns a specific culture such as "fr-FR" into its neutral "fr", so the
             // comparisons only need two-letter names. A UI culture that is already neutral yields
@@ -148,6 +149,7 @@ namespace EMWpfUI
             // below use to pull later rows up. This runs after the visibility setup above, so it
             // overrides it.
             CustomerSettings = AdvancedSettings1.GetValue("AdvancedSettings").ToString();
+            AdvancedSettings1.Close();
             
             if (CustomerSettings[0] == '1')
             {
@@ -203,6 +205,7 @@ namespace EMWpfUI
             // declared in the XAML.
             RegistryKey DustClean1 = Registry.CurrentUser.OpenSubKey(@"Software\Evritra\Energy Management");
             DustClean = DustClean1.GetValue("DustClean").ToString();
+            DustClean1.Close();
             if (DustClean[0] == '1')
             {
                 DustText.Visibility = System.Windows.Visibility.Visible;
@@ -435,6 +438,8 @@ namespace EMWpfUI
             tm.Tick += new EventHandler(tm_Tick);
             tm.Interval = TimeSpan.FromSeconds(0.05);
             tm.Start();
+            // Closing the window by its close button or Alt+F4 stops the timer with it.
+            Closed += (s, e) => tm.Stop();
         }
 
         private void tm_Tick(object sender, EventArgs e)

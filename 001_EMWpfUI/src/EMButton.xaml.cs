@@ -20,6 +20,7 @@ namespace EMWpfUI
         private DispatcherTimer EMSchemeHighPerformanceTime = new DispatcherTimer();//设置时间
         private DispatcherTimer EMSchemeEvritraDynamicGraphicsTime = new DispatcherTimer();//设置时间
         private DispatcherTimer EMSchemeTimeClose = new DispatcherTimer();//设置时间
+        private bool bClosed = false;//窗口已關閉
 
         public EMButton()
         {
@@ -42,11 +43,13 @@ namespace EMWpfUI
             // The window closes two seconds after the last frame, or two seconds after the value 7
             // is set.
             this.EMSchemeTimeClose.Interval = new TimeSpan(0, 0, 0, 2);           
+            // A closed window cannot be shown again, so EMScheme ignores later values.
+            this.Closed += (s, e) => bClosed = true;
         }
         
         /// <summary>
         /// 7 is a mode with no animation: it only starts the close timer. Values other than 0 to 3
-        /// and 7 show the window and start no timer.
+        /// and 7 show the window, stop any running timer and start none.
         /// </summary>
         int _SchemeValue = 7;
        
@@ -57,13 +60,21 @@ namespace EMWpfUI
             {
                 _SchemeValue = value;
                 // Each assignment shows the window and starts a timer again, even when the value
-                // has not changed.
+                // has not changed, until the window has closed.
                 EMScheme(_SchemeValue);             
             }
         }       
 
         protected void EMScheme(int bValue)
         {         
+            if (bClosed)
+                return;
+            // A new value stops the animation or close timer that an earlier value started.
+            EMSchemePowerTime.Stop();
+            EMSchemeBalancedTime.Stop();
+            EMSchemeHighPerformanceTime.Stop();
+            EMSchemeEvritraDynamicGraphicsTime.Stop();
+            EMSchemeTimeClose.Stop();
             this.Show();
             Activate();
             InitializeComponent();

@@ -84,6 +84,7 @@ namespace EMWpfUI
             // Precondition: the key and SupportSuperPerfomance must exist, otherwise construction
             // throws. Only "1" shows the rocket button and its calibration image.
             Support = keyEvritra.GetValue("SupportSuperPerfomance").ToString();
+            keyEvritra.Close();
             
             if (Support == "1")
             {
@@ -743,6 +744,7 @@ namespace EMWpfUI
                 SportscarButtonClose.Visibility = Visibility.Visible;
                 RegistryKey keyEvritra = Registry.CurrentUser.OpenSubKey("Software\\Evritra\\Energy Management");
                 Support = keyEvritra.GetValue("SupportSuperPerfomance").ToString();
+                keyEvritra.Close();
                 if (Support == "1")
                     RocketButtonClose.Visibility = Visibility.Visible;
                 else
@@ -757,6 +759,7 @@ namespace EMWpfUI
                 SportscarButton.Visibility = Visibility.Visible;
                 RegistryKey keyEvritra = Registry.CurrentUser.OpenSubKey("Software\\Evritra\\Energy Management");
                 Support = keyEvritra.GetValue("SupportSuperPerfomance").ToString();
+                keyEvritra.Close();
                 if (Support == "1")
                     RocketButton.Visibility = Visibility.Visible;
                 else
