@@ -266,10 +266,11 @@ internal partial class Module1
 		*(int*)((byte*)control + 44) = 1;
 		*(int*)((byte*)control + 48) = 0;
 		*(int*)((byte*)control + 120) = 2;
-		byte* pItem = (byte*)control + 101;
+		byte* pItem = (byte*)control + 60;
 		byte* pTable = (byte*)control + 56;
 		uint itemCount = 5;
-		// The five iterations walk the 9-byte history slots and the 5-byte table rows together.
+		// The five iterations clear each 9-byte history slot: its interval and all five
+		// temperatures. pItem runs four bytes ahead of pTable to reach the last two.
 		do
 		{
 			*(int*)(pTable - 4) = 0;
@@ -279,7 +280,7 @@ internal partial class Module1
 			*(pItem - 1) = 0;
 			pItem[0] = 0;
 			pTable += 9;
-			pItem += 5;
+			pItem += 9;
 			--itemCount;
 		} while (itemCount > 0);
 		return 0;

@@ -115,7 +115,7 @@ namespace CWPFUI
             DDX_Control(pDX, 1299, thist.m_CheckWhenTyping);
             DDX_Control(pDX, 1300, thist.m_DropListWhenBJ);
             DDX_Control(pDX, 1301, thist.m_DropListWhenTyping);
-            DDX_Control(pDX, 292, thist.m_DropListIntelligentSensationOn);
+            DDX_Control(pDX, 1302, thist.m_DropListIntelligentSensationOn);
             DDX_Control(pDX, 1303, thist.m_comboIntelligentSensationOff);
         }
 
@@ -1015,7 +1015,7 @@ namespace CWPFUI
             }
             else
             {
-                thist.m_pCurBitmap = thist.m_bmpDisable;
+                thist.m_pCurBitmap = thist.m_bmpChecked;
             }
 
             if (thist.m_bDisabled != 0)
