@@ -10,7 +10,7 @@ namespace CWPFUI
         /// Only acts while m_ChangeEquinox is 0. brg runs only when the selection mode was not
         /// already active, so a repeated click does not redo it.
         /// </summary>
-        internal static void brq(CPageEqu thist)
+        internal static void PageEquSetSelectMode(CPageEqu thist)
         {
             if ((thist.m_ChangeEquinox == 0))
             {
@@ -30,9 +30,9 @@ namespace CWPFUI
         }
 
         /// <summary>
-        /// Mirror of brq for configuring mode, which uses display type 0.
+        /// Mirror of PageEquSetSelectMode for configuring mode, which uses display type 0.
         /// </summary>
-        internal static void brr(CPageEqu thist)
+        internal static void PageEquSetConfigureMode(CPageEqu thist)
         {
             if ((thist.m_ChangeEquinox == 0))
             {
@@ -49,12 +49,12 @@ namespace CWPFUI
             }
         }
 
-        internal static CRuntimeClass brs()
+        internal static CRuntimeClass GetPageHoursRuntimeClass()
         {
             return cmi();
         }
 
-        internal static void brx(CPageHours thist, CDataExchange pDX)
+        internal static void PageHoursDoDataExchange(CPageHours thist, CDataExchange pDX)
         {
             cme(thist, pDX);  // 调用基类DoDataExchange
             DDX_Control(pDX, 1163, thist.m_checkHours);
@@ -64,7 +64,7 @@ namespace CWPFUI
             DDX_Control(pDX, 1292, thist.m_editHours4);
         }
 
-        internal static AFX_MSGMAP bry(CPageHours thist)
+        internal static AFX_MSGMAP PageHoursGetMessageMap(CPageHours thist)
         {
             return brz();
         }
@@ -72,41 +72,41 @@ namespace CWPFUI
         /// <summary>
         /// Each call flips m_bGroupAdmin between 0 and 1.
         /// </summary>
-        internal static void bse(CPageHours thist)
+        internal static void PageHoursToggleGroupAdmin(CPageHours thist)
         {
             thist.m_suSession = false;
             thist.m_bGroupAdmin = (thist.m_bGroupAdmin == 0) ? 1 : 0;
         }
 
-        internal static void bsf(CPageHours thist)
+        internal static void PageHoursShowBatteryPage(CPageHours thist)
         {
             thist.m_sLogoff = 0;
             CWPFUI.wpfui.BatteryHours = true;
         }
 
-        internal static CRuntimeClass bsk()
+        internal static CRuntimeClass GetPageIlegalRuntimeClass()
         {
             return cmi();
         }
 
-        internal static void bsp(CPageIlegal thist, CDataExchange pDX)
+        internal static void PageIlegalDoDataExchange(CPageIlegal thist, CDataExchange pDX)
         {
             cme(thist, pDX);  // 调用基类DoDataExchange
             DDX_Control(pDX, 1294, thist.m_paramenterList);
             DDX_Control(pDX, 1293, thist.m_GroupboxAuthority);
         }
 
-        internal static AFX_MSGMAP bsq(CPageIlegal thist)
+        internal static AFX_MSGMAP PageIlegalGetMessageMap(CPageIlegal thist)
         {
             return bsr();
         }
 
-        internal static CRuntimeClass bsw()
+        internal static CRuntimeClass GetPageIntellisenseRuntimeClass()
         {
             return cqo();
         }
 
-        internal static void btb(CPageIntellisense thist, CDataExchange pDX)
+        internal static void PageIntellisenseDoDataExchange(CPageIntellisense thist, CDataExchange pDX)
         {
             cme(thist, pDX);  // 调用基类DoDataExchange
             DDX_Control(pDX, 1296, thist.m_intelligentSensationOn);
@@ -119,17 +119,17 @@ namespace CWPFUI
             DDX_Control(pDX, 1303, thist.m_comboIntelligentSensationOff);
         }
 
-        internal static AFX_MSGMAP btc(CPageIntellisense thist)
+        internal static AFX_MSGMAP PageIntellisenseGetMessageMap(CPageIntellisense thist)
         {
             return btd();
         }
 
-        internal static int bth(CPageIntellisense thist, CDC pDC)
+        internal static int PageIntellisenseOnEraseBackground(CPageIntellisense thist, CDC pDC)
         {
             return cqp(thist, pDC);
         }
 
-        internal static CRuntimeClass btj()
+        internal static CRuntimeClass GetPageLcdRuntimeClass()
         {
             return cqo();
         }
@@ -137,14 +137,14 @@ namespace CWPFUI
         /// <summary>
         /// Both image indices are set to 0xFF after byv runs.
         /// </summary>
-        internal static void btn(CDropList thist)
+        internal static void DropListReset(CDropList thist)
         {
             byv(thist, 0);
             ((ViewModels.DropListViewModel)thist.m_ViewModel).m_RedImageIndex = 0xFF;
             ((ViewModels.DropListViewModel)thist.m_ViewModel).m_GreenImageIndex = 0xFF;
         }
 
-        internal static void btp(CPageLcd thist, CDataExchange pDX)
+        internal static void PageLcdDoDataExchange(CPageLcd thist, CDataExchange pDX)
         {
             cme(thist, pDX);  // 调用基类DoDataExchange
 
@@ -193,12 +193,12 @@ namespace CWPFUI
             }
         }
 
-        internal static AFX_MSGMAP btq(CPageLcd thist)
+        internal static AFX_MSGMAP PageLcdGetMessageMap(CPageLcd thist)
         {
             return btr();
         }
 
-        internal static int bts(CPageLcd thist, ref tagMSG pMsg)
+        internal static int PageLcdPreTranslateMessage(CPageLcd thist, ref tagMSG pMsg)
         {
             int nRetCode = cqv(thist, ref pMsg);
 
@@ -209,7 +209,7 @@ namespace CWPFUI
         /// After any change, the page marks itself modified through cor and then tells the
         /// grandparent dialog with message 2134, so the parent can react to the edit.
         /// </summary>
-        internal static void btu(CPageLcd thist, uint nSBCode, uint nPos, CScrollBar pScrollBar)
+        internal static void PageLcdOnScroll(CPageLcd thist, uint nSBCode, uint nPos, CScrollBar pScrollBar)
         {
             cqt(thist, nSBCode, nPos, pScrollBar);
 
@@ -218,7 +218,7 @@ namespace CWPFUI
             SendMessageW(GetParent(GetParent(cmn(thist))), 2134u, 0u, 0);
         }
 
-        internal static int btv(CPageLcd thist, uint wParam, int lParam)
+        internal static int PageLcdOnChange(CPageLcd thist, uint wParam, int lParam)
         {
             cor(thist, 1);
             SendMessageW(GetParent(GetParent(cmn(thist))), 2134u, 0u, 0);
@@ -226,41 +226,41 @@ namespace CWPFUI
             return 0;
         }
 
-        internal static void btw(CPageLcd thist, uint nID)
+        internal static void PageLcdOnCommand(CPageLcd thist, uint nID)
         {
             cor(thist, 1);
 
             SendMessageW(GetParent(GetParent(cmn(thist))), 2134u, 0u, 0);
         }
 
-        internal static void btz(CPageLcd thist, uint nFlags, CPoint point)
+        internal static void PageLcdOnLButtonDown(CPageLcd thist, uint nFlags, CPoint point)
         {
             clc(thist, nFlags, point);
         }
 
-        internal static CRuntimeClass bua()
+        internal static CRuntimeClass GetPageSPRuntimeClass()
         {
             return cmi();
         }
 
-        internal static void bug(CPageSP thist, CDataExchange pDX)
+        internal static void PageSPDoDataExchange(CPageSP thist, CDataExchange pDX)
         {
             cme(thist, pDX);  // 调用基类DoDataExchange
             DDX_Control(pDX, 1163, thist.m_intelligentSensationOn);
             DDX_Control(pDX, 1295, thist.m_CheckIdleSetting);
         }
 
-        internal static AFX_MSGMAP buh(CPageSP thist)
+        internal static AFX_MSGMAP PageSPGetMessageMap(CPageSP thist)
         {
             return bui();
         }
 
-        internal static CRuntimeClass buu()
+        internal static CRuntimeClass GetPageSuperModeRuntimeClass()
         {
             return cmi();
         }
 
-        internal static void buz(CPageSuperMode thist, CDataExchange pDX)
+        internal static void PageSuperModeDoDataExchange(CPageSuperMode thist, CDataExchange pDX)
         {
             cme(thist, pDX);  // 调用基类DoDataExchange
 
@@ -268,22 +268,22 @@ namespace CWPFUI
             DDX_Control(pDX, 1316, thist.m_supermodeCheck);
         }
 
-        internal static AFX_MSGMAP bva(CPageSuperMode thist)
+        internal static AFX_MSGMAP PageSuperModeGetMessageMap(CPageSuperMode thist)
         {
             return bvb();
         }
 
-        internal static void bvg(CPageSuperMode thist)
+        internal static void PageSuperModeSetSliderSleepTime(CPageSuperMode thist)
         {
             thist.m_f_setslidersleeptime = 1;
         }
 
-        internal static CRuntimeClass bvh()
+        internal static CRuntimeClass GetPageSysRuntimeClass()
         {
             return cqo();
         }
 
-        internal static void bvm(CPageSys thist, CDataExchange pDX)
+        internal static void PageSysDoDataExchange(CPageSys thist, CDataExchange pDX)
         {
             cme(thist, pDX);  // 调用基类DoDataExchange
 
@@ -319,12 +319,12 @@ namespace CWPFUI
             }
         }
 
-        internal static AFX_MSGMAP bvn(CPageSys thist)
+        internal static AFX_MSGMAP PageSysGetMessageMap(CPageSys thist)
         {
             return bvo();
         }
 
-        internal static void bvq(CPageSys thist, int nType)
+        internal static void PageSysSelectType(CPageSys thist, int nType)
         {
         }
 
@@ -332,15 +332,15 @@ namespace CWPFUI
         /// Controls 1136 and 1137 select type 0 and 1 before the common change notification; any
         /// other control only sends the notification.
         /// </summary>
-        internal static int bvr(CPageSys thist, uint wParam, int lParam)
+        internal static int PageSysOnChange(CPageSys thist, uint wParam, int lParam)
         {
             if (wParam == 1136u)
             {
-                bvq(thist, 0);
+                PageSysSelectType(thist, 0);
             }
             else if (wParam == 1137u)
             {
-                bvq(thist, 1);
+                PageSysSelectType(thist, 1);
             }
 
             cor(thist, 1);
@@ -350,12 +350,12 @@ namespace CWPFUI
             return 0;
         }
 
-        internal static CRuntimeClass bvu()
+        internal static CRuntimeClass GetPageVerRuntimeClass()
         {
             return cmi();
         }
 
-        internal static void bvz(CPageVer thist, CDataExchange pDX)
+        internal static void PageVerDoDataExchange(CPageVer thist, CDataExchange pDX)
         {
             cme(thist, pDX);  // 调用基类DoDataExchange
 
@@ -368,7 +368,7 @@ namespace CWPFUI
             }
         }
 
-        internal static AFX_MSGMAP bwa(CPageVer thist)
+        internal static AFX_MSGMAP PageVerGetMessageMap(CPageVer thist)
         {
             return bwb();
         }
@@ -377,7 +377,7 @@ namespace CWPFUI
         /// Returns 1 for a key-down of wParam 27 so that this key is swallowed here; all other
         /// messages pass on.
         /// </summary>
-        internal static int bwi(CPageVer thist, ref tagMSG pMsg)
+        internal static int PageVerIsEscapeKey(CPageVer thist, ref tagMSG pMsg)
         {
             if (pMsg.message == 256
                 && pMsg.wParam == 27)
@@ -386,12 +386,12 @@ namespace CWPFUI
             return 0;
         }
 
-        internal static void bwk(CPageVer thist)
+        internal static void PageVerClearButtonStatus(CPageVer thist)
         {
             thist.m_SetButtonStatus = 0;
         }
 
-        internal static void bwm(CPerfMon thist)
+        internal static void PerfMonClearCounterList(CPerfMon thist)
         {
             bwx(thist.m_lstCounter);
         }
@@ -400,7 +400,7 @@ namespace CWPFUI
         /// Returns 1 only when PdhOpenQueryW reports success (0); the query handle is stored in
         /// m_hQuery for later adds and collects.
         /// </summary>
-        internal static int bwn(CPerfMon thist)
+        internal static int PerfMonOpenQuery(CPerfMon thist)
         {
             if ((PdhOpenQueryW(null, 1, out thist.m_hQuery) == 0))
             {
@@ -414,7 +414,7 @@ namespace CWPFUI
         /// Returns the new counter's index, or -1 if PDH rejects the path; the index is only taken
         /// from m_nCnt after a successful add, so failed adds leave no gaps.
         /// </summary>
-        internal static int bwp(CPerfMon thist, char[] pszCounterName)
+        internal static int PerfMonAddCounter(CPerfMon thist, char[] pszCounterName)
         {
             _tag_PDHCounterStruct pCounter = new _tag_PDHCounterStruct();
 
@@ -436,7 +436,7 @@ namespace CWPFUI
             return pCounter.m_nIndex;
         }
 
-        internal static int bwq(CPerfMon thist)
+        internal static int PerfMonCollectQuery(CPerfMon thist)
         {
             if ((PdhCollectQueryData(thist.m_hQuery) == 0))
             {
@@ -450,7 +450,7 @@ namespace CWPFUI
         /// Advances the 20-slot ring buffer of raw samples: the new sample is written at
         /// m_nCurrentRecord, then the index wraps with modulo 20.
         /// </summary>
-        internal static int bws(CPerfMon thist, _tag_PDHCounterStruct pCounter)
+        internal static int PerfMonRecordRawValue(CPerfMon thist, _tag_PDHCounterStruct pCounter)
         {
             // A failed read leaves the counts and indices unchanged and returns 0, so a bad sample
             // does not advance the ring.
@@ -489,7 +489,7 @@ namespace CWPFUI
         /// Returns -999 as a sentinel when the index is unknown or when either the collect step or
         /// the sample step fails; callers must not treat -999 as a real counter value.
         /// </summary>
-        internal static int bwu(CPerfMon thist, int nIndex)
+        internal static int PerfMonGetCounterValue(CPerfMon thist, int nIndex)
         {
             _tag_PDHCounterStruct pCounter = bwv(thist, nIndex);
             if ((pCounter == null))
@@ -504,7 +504,7 @@ namespace CWPFUI
                 return -999;
             }
 
-            if (bws(thist, pCounter) == 0)
+            if (PerfMonRecordRawValue(thist, pCounter) == 0)
             {
                 return -999;
             }
@@ -516,7 +516,7 @@ namespace CWPFUI
         /// Any memcpy_s result other than the listed codes is raised as an MFC exception rather
         /// than returned, so callers never see a partial copy silently.
         /// </summary>
-        internal static void bxg(IntPtr _S1, uint _S1max, IntPtr _S2, uint _N)
+        internal static void CheckedMemcpy(IntPtr _S1, uint _S1max, IntPtr _S2, uint _N)
         {
             switch (memcpy_s(_S1, _S1max, _S2, _N))
             {
@@ -541,7 +541,7 @@ namespace CWPFUI
         /// Initialisation runs in a fixed order and stops at the first negative result; the driver
         /// library comes last and receives this policy object.
         /// </summary>
-        internal static int bxk(CPolicy thist, CInteraction pcInteraction)
+        internal static int PolicyInitialize(CPolicy thist, CInteraction pcInteraction)
         {
             thist.m_pInteraction = pcInteraction;
             int nRet = bhd(thist.m_oControlHandler);
@@ -556,10 +556,10 @@ namespace CWPFUI
         }
 
         /// <summary>
-        /// The interaction pointer is cleared after the driver library call, so bxn stops
+        /// The interaction pointer is cleared after the driver library call, so PolicyNotify stops
         /// forwarding notifications from then on.
         /// </summary>
-        internal static void bxl(CPolicy thist)
+        internal static void PolicyTerminate(CPolicy thist)
         {
             biy(thist.m_oDriverLibrary);
             thist.m_pInteraction = null;
@@ -568,7 +568,7 @@ namespace CWPFUI
         /// <summary>
         /// Notifications are dropped while no interaction is attached; the result is always 0.
         /// </summary>
-        internal static int bxn(CPolicy thist, uint nNotifyState)
+        internal static int PolicyNotify(CPolicy thist, uint nNotifyState)
         {
             CInteraction Interaction = thist.m_pInteraction;
             if ((Interaction != null))
@@ -579,11 +579,11 @@ namespace CWPFUI
             return 0;
         }
 
-        internal static void bxp(CSettingHandler thist)
+        internal static void SettingHandlerDoNothing(CSettingHandler thist)
         {
         }
 
-        internal static int bxq(CSettingHandler thist, char[] pszRegPath, ref bool f_notfirst)
+        internal static int SettingHandlerInitialize(CSettingHandler thist, char[] pszRegPath, ref bool f_notfirst)
         {
             thist.m_szRegPath = pszRegPath;
             int nRet = bxx(thist, ref f_notfirst);
@@ -620,7 +620,7 @@ namespace CWPFUI
             return 0;
         }
 
-        internal static AFX_MSGMAP byg(CTabSheet thist)
+        internal static AFX_MSGMAP TabSheetGetMessageMap(CTabSheet thist)
         {
             return byh();
         }
@@ -629,7 +629,7 @@ namespace CWPFUI
         /// The base handler runs first so the tab control updates its selection before it is read
         /// back.
         /// </summary>
-        internal static void byl(CTabSheet thist, uint nFlags, CPoint point)
+        internal static void TabSheetOnLButtonDown(CTabSheet thist, uint nFlags, CPoint point)
         {
             clc(thist, nFlags, point);
 
@@ -653,29 +653,29 @@ namespace CWPFUI
         }
 
         /// <summary>
-        /// byq and byr differ only in the final flag passed to byp, 0 and 1.
+        /// TrayAddIcon and TrayModifyIcon differ only in the final flag passed to byp, 0 and 1.
         /// </summary>
-        internal static int byq(CTray thist, int nTrayIconID, IntPtr hIcon, char[] lpszTitle)
+        internal static int TrayAddIcon(CTray thist, int nTrayIconID, IntPtr hIcon, char[] lpszTitle)
         {
             return byp(thist, nTrayIconID, lpszTitle, hIcon, 0);
         }
 
-        internal static int byr(CTray thist, int nTrayIconID, IntPtr hIcon, char[] lpszTitle)
+        internal static int TrayModifyIcon(CTray thist, int nTrayIconID, IntPtr hIcon, char[] lpszTitle)
         {
             return byp(thist, nTrayIconID, lpszTitle, hIcon, 1);
         }
 
-        internal static CRuntimeClass byt()
+        internal static CRuntimeClass GetDropListRuntimeClass()
         {
             return cmi();
         }
 
-        internal static void byy(CDropList thist, CDataExchange pDX)
+        internal static void DropListDoDataExchange(CDropList thist, CDataExchange pDX)
         {
             cme(thist, pDX);  // 调用基类DoDataExchange
         }
 
-        internal static AFX_MSGMAP byz(CDropList thist)
+        internal static AFX_MSGMAP DropListGetMessageMap(CDropList thist)
         {
             return bza();
         }
@@ -684,25 +684,25 @@ namespace CWPFUI
         /// Repaints the whole client area without erasing the background, and always reports the
         /// message as handled.
         /// </summary>
-        internal static int bzb(CDropList thist, uint wparam, int lparam)
+        internal static int DropListOnRepaint(CDropList thist, uint wparam, int lparam)
         {
             InvalidateRect(cmn(thist), IntPtr.Zero, 0);
 
             return 1;
         }
 
-        internal static void bze(CDropList thist, uint dFlags, CPoint point)
+        internal static void DropListIgnoreMouse(CDropList thist, uint dFlags, CPoint point)
         {
         }
 
-        internal static Gdiplus.Point bzg(ref Gdiplus.Point n, int x, int y)
+        internal static Gdiplus.Point InitPoint(ref Gdiplus.Point n, int x, int y)
         {
             n.Y = y;
             n.X = x;
             return n;
         }
 
-        internal static Gdiplus.RectF bzh(ref Gdiplus.RectF n)
+        internal static Gdiplus.RectF InitRectF(ref Gdiplus.RectF n)
         {
             n.Height = 0;
             n.Width = 0;
@@ -711,7 +711,7 @@ namespace CWPFUI
             return n;
         }
 
-        internal static Gdiplus.RectF bzh(ref Gdiplus.RectF n, float x, float y, float width, float height)
+        internal static Gdiplus.RectF InitRectF(ref Gdiplus.RectF n, float x, float y, float width, float height)
         {
             n.X = x;
             n.Y = y;
@@ -720,7 +720,7 @@ namespace CWPFUI
             return n;
         }
 
-        internal static Gdiplus.Color bzi(ref Gdiplus.Color n, uint argb)
+        internal static Gdiplus.Color InitColor(ref Gdiplus.Color n, uint argb)
         {
             n.Argb = argb;
             return n;
@@ -730,14 +730,14 @@ namespace CWPFUI
         /// The native handle is cleared before creation, so a failed create leaves it at zero and
         /// the status in lastResult.
         /// </summary>
-        internal static Gdiplus.ImageAttributes bzj(ref Gdiplus.ImageAttributes n)
+        internal static Gdiplus.ImageAttributes CreateImageAttributes(ref Gdiplus.ImageAttributes n)
         {
             n.nativeImageAttributes = IntPtr.Zero;
             n.lastResult = GdipCreateImageAttributes(out n.nativeImageAttributes);
             return n;
         }
 
-        internal static void bzk(Gdiplus.ImageAttributes n)
+        internal static void DeleteImageAttributes(Gdiplus.ImageAttributes n)
         {
             GdipDisposeImageAttributes(n.nativeImageAttributes);
         }
@@ -746,7 +746,7 @@ namespace CWPFUI
         /// On failure the status is kept in lastResult; a success does not clear an earlier error.
         /// The same rule holds for every Status helper below.
         /// </summary>
-        internal static Gdiplus.Status bzl(ref Gdiplus.ImageAttributes n, Gdiplus.ColorMatrix colorMatrix, Gdiplus.ColorMatrixFlags mode, Gdiplus.ColorAdjustType type)
+        internal static Gdiplus.Status SetColorMatrix(ref Gdiplus.ImageAttributes n, Gdiplus.ColorMatrix colorMatrix, Gdiplus.ColorMatrixFlags mode, Gdiplus.ColorAdjustType type)
         {
             Gdiplus.Status status = GdipSetImageAttributesColorMatrix(n.nativeImageAttributes, type, 1, colorMatrix, null, mode);
             if ((status != Gdiplus.Status.Ok))
@@ -757,12 +757,12 @@ namespace CWPFUI
             return Gdiplus.Status.Ok;
         }
 
-        internal static void bzn(Gdiplus.Matrix n)
+        internal static void DeleteMatrix(Gdiplus.Matrix n)
         {
             GdipDeleteMatrix(n.nativeMatrix);
         }
 
-        internal static Gdiplus.Pen bzu(ref Gdiplus.Pen n, Gdiplus.Color color, float width)
+        internal static Gdiplus.Pen CreatePen(ref Gdiplus.Pen n, Gdiplus.Color color, float width)
         {
             n.nativePen = IntPtr.Zero;
             uint argb = color.Argb;
@@ -770,12 +770,12 @@ namespace CWPFUI
             return n;
         }
 
-        internal static void bzv(Gdiplus.Pen n)
+        internal static void DeletePen(Gdiplus.Pen n)
         {
             GdipDeletePen(n.nativePen);
         }
 
-        internal static Gdiplus.Status bzw(ref Gdiplus.Pen n, Gdiplus.Color color)
+        internal static Gdiplus.Status SetPenColor(ref Gdiplus.Pen n, Gdiplus.Color color)
         {
             uint argb = color.Argb;
             Gdiplus.Status status = GdipSetPenColor(n.nativePen, argb);
@@ -787,19 +787,19 @@ namespace CWPFUI
             return Gdiplus.Status.Ok;
         }
 
-        internal static Gdiplus.GraphicsPath bzx(ref Gdiplus.GraphicsPath n, Gdiplus.FillMode fillMode)
+        internal static Gdiplus.GraphicsPath CreatePath(ref Gdiplus.GraphicsPath n, Gdiplus.FillMode fillMode)
         {
             n.nativePath = IntPtr.Zero;
             n.lastResult = GdipCreatePath(fillMode, out n.nativePath);
             return n;
         }
 
-        internal static void bzy(Gdiplus.GraphicsPath n)
+        internal static void DeletePath(Gdiplus.GraphicsPath n)
         {
             GdipDeletePath(n.nativePath);
         }
 
-        internal static Gdiplus.Status cab(ref Gdiplus.Graphics n, Gdiplus.InterpolationMode interpolationMode)
+        internal static Gdiplus.Status SetInterpolationMode(ref Gdiplus.Graphics n, Gdiplus.InterpolationMode interpolationMode)
         {
             Gdiplus.Status status = GdipSetInterpolationMode(n.nativeGraphics, interpolationMode);
             if ((status != Gdiplus.Status.Ok))
@@ -810,7 +810,7 @@ namespace CWPFUI
             return Gdiplus.Status.Ok;
         }
 
-        internal static Gdiplus.Status cac(ref Gdiplus.Graphics n, Gdiplus.SmoothingMode smoothingMode)
+        internal static Gdiplus.Status SetSmoothingMode(ref Gdiplus.Graphics n, Gdiplus.SmoothingMode smoothingMode)
         {
             Gdiplus.Status status = GdipSetSmoothingMode(n.nativeGraphics, smoothingMode);
             if ((status != Gdiplus.Status.Ok))
@@ -821,7 +821,7 @@ namespace CWPFUI
             return Gdiplus.Status.Ok;
         }
 
-        internal static Gdiplus.Status cad(ref Gdiplus.Graphics n, Gdiplus.Matrix matrix)
+        internal static Gdiplus.Status SetTransform(ref Gdiplus.Graphics n, Gdiplus.Matrix matrix)
         {
             Gdiplus.Status status = GdipSetWorldTransform(n.nativeGraphics, matrix.nativeMatrix);
             if ((status != Gdiplus.Status.Ok))
@@ -836,7 +836,7 @@ namespace CWPFUI
         /// A null pen or path is passed to GDI+ as a zero handle, and GDI+ reports that through the
         /// returned status.
         /// </summary>
-        internal static Gdiplus.Status cae(ref Gdiplus.Graphics n, Gdiplus.Pen pen, Gdiplus.GraphicsPath path)
+        internal static Gdiplus.Status DrawPath(ref Gdiplus.Graphics n, Gdiplus.Pen pen, Gdiplus.GraphicsPath path)
         {
             IntPtr graphpath, pen1;
 
@@ -872,7 +872,7 @@ namespace CWPFUI
         /// Unlike the draw helpers, brush must not be null here, because its handle is read
         /// directly.
         /// </summary>
-        internal static Gdiplus.Status caf(ref Gdiplus.Graphics n, Gdiplus.Brush brush, Gdiplus.RectF rect)
+        internal static Gdiplus.Status FillRectangle(ref Gdiplus.Graphics n, Gdiplus.Brush brush, Gdiplus.RectF rect)
         {
             Gdiplus.Status status;
             float x, y, width, height;
@@ -892,7 +892,7 @@ namespace CWPFUI
             return Gdiplus.Status.Ok;
         }
 
-        internal static Gdiplus.Status cag(ref Gdiplus.Graphics n, Gdiplus.Brush brush, Gdiplus.GraphicsPath path)
+        internal static Gdiplus.Status FillPath(ref Gdiplus.Graphics n, Gdiplus.Brush brush, Gdiplus.GraphicsPath path)
         {
             Gdiplus.Status status = GdipFillPath(n.nativeGraphics, brush.nativeBrush, path.nativePath);
             if ((status != Gdiplus.Status.Ok))
@@ -907,7 +907,7 @@ namespace CWPFUI
         /// <summary>
         /// A null image is passed as a zero handle and reported through the status.
         /// </summary>
-        internal static Gdiplus.Status bbd(ref Gdiplus.Graphics n, Gdiplus.Image image, int x, int y)
+        internal static Gdiplus.Status DrawImage(ref Gdiplus.Graphics n, Gdiplus.Image image, int x, int y)
         {
             IntPtr nativeImage;
 
@@ -932,7 +932,7 @@ namespace CWPFUI
         /// <summary>
         /// A null collection passes a zero handle, which GDI+ reads as the installed system fonts.
         /// </summary>
-        internal static Gdiplus.FontFamily cah(ref Gdiplus.FontFamily n, char[] name, Gdiplus.FontCollection fontCollection)
+        internal static Gdiplus.FontFamily CreateFontFamily(ref Gdiplus.FontFamily n, char[] name, Gdiplus.FontCollection fontCollection)
         {
             IntPtr fontcollection;
             n.nativeFontFamily = IntPtr.Zero;
@@ -949,27 +949,27 @@ namespace CWPFUI
             return n;
         }
 
-        internal static void cai(Gdiplus.FontFamily n)
+        internal static void DeleteFontFamily(Gdiplus.FontFamily n)
         {
             GdipDeleteFontFamily(n.nativeFontFamily);
         }
 
-        internal static CMemDC cam(CMemDC thist)
+        internal static CMemDC MemDCOperatorArrow(CMemDC thist)
         {
             return thist;
         }
 
-        internal static CMemDC can(CMemDC thist)
+        internal static CMemDC MemDCOperatorCast(CMemDC thist)
         {
             return thist;
         }
 
-        internal static AFX_MSGMAP car(FCCButton thist)
+        internal static AFX_MSGMAP FCCButtonGetMessageMap(FCCButton thist)
         {
             return cas();
         }
 
-        internal static void caz(FCCButton thist)
+        internal static void FCCButtonPreSubclassWindow(FCCButton thist)
         {
             cqq(thist, 0u, 11u, 32u);
             crw(thist);
@@ -979,7 +979,7 @@ namespace CWPFUI
         /// Returning 1 without painting skips the background erase; the owner-draw handler paints
         /// the whole face.
         /// </summary>
-        internal static int cba(FCCButton thist, CDC pDC)
+        internal static int FCCButtonOnEraseBackground(FCCButton thist, CDC pDC)
         {
             return 1;
         }
@@ -989,7 +989,7 @@ namespace CWPFUI
         /// then checked. Disabled overrides all of these, and the m_bIsPressed with m_bIsNormal
         /// pair overrides even that.
         /// </summary>
-        internal static void cbb(FCCButton thist, tagDRAWITEMSTRUCT lpDIS)
+        internal static void FCCButtonDrawItem(FCCButton thist, tagDRAWITEMSTRUCT lpDIS)
         {
             CDC pDC = crv(lpDIS.hDC);
 
@@ -1035,7 +1035,7 @@ namespace CWPFUI
         /// message 2225 to the parent with the button text. Posting returns right away and does not
         /// wait.
         /// </summary>
-        internal static int cbc(FCCButton thist, uint wparam, int lparam)
+        internal static int FCCButtonOnClick(FCCButton thist, uint wparam, int lparam)
         {
             thist.mb_IsClicked = 1;
             if ((cmn(thist) != IntPtr.Zero))
