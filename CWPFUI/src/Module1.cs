@@ -793,25 +793,25 @@ internal partial class Module1
 		// selection to 0.
 		if (data >= 0 && data <= *(int*)(d + 256))
 		{
-			int x2 = data - 1;
-			*(int*)(d + 268) = x2;
+			int nIndex = data - 1;
+			*(int*)(d + 268) = nIndex;
 			cos((ATL.v*)(d + 280), (ATL.v*)(d + 280 + data * 4));
 			// Past item 4, the view scrolls so the current item sits on row 3. For data 6 the top
 			// is 2 and the row is 3.
 			if (data > 4)
 			{
-				int var_data__4 = data - 4;
-				*(int*)(d + 272) = var_data__4;
+				int nTop = data - 4;
+				*(int*)(d + 272) = nTop;
 				*(int*)(d + 276) = 3;
-				*(int*)(d + 248) = var_data__4;
+				*(int*)(d + 248) = nTop;
 				*(int*)(d + 260) = 3;
 			}
 			else
 			{
 				*(int*)(d + 248) = 0;
-				*(int*)(d + 260) = x2;
+				*(int*)(d + 260) = nIndex;
 				*(int*)(d + 272) = 0;
-				*(int*)(d + 276) = x2;
+				*(int*)(d + 276) = nIndex;
 			}
 			CWnd* pWnd = (CWnd*)(d + 120);
 			if (cmn(pWnd) != null)

@@ -200,9 +200,7 @@ namespace CWPFUI
 
         internal static int PageLcdPreTranslateMessage(CPageLcd thist, ref tagMSG pMsg)
         {
-            int nRetCode = cqv(thist, ref pMsg);
-
-            return nRetCode;
+            return cqv(thist, ref pMsg);
         }
 
         /// <summary>
@@ -586,8 +584,7 @@ namespace CWPFUI
         internal static int SettingHandlerInitialize(CSettingHandler thist, char[] pszRegPath, ref bool f_notfirst)
         {
             thist.m_szRegPath = pszRegPath;
-            int nRet = bxx(thist, ref f_notfirst);
-            return nRet;
+            return bxx(thist, ref f_notfirst);
         }
 
         /// <summary>
@@ -765,8 +762,7 @@ namespace CWPFUI
         internal static Gdiplus.Pen CreatePen(ref Gdiplus.Pen n, Gdiplus.Color color, float width)
         {
             n.nativePen = IntPtr.Zero;
-            uint argb = color.Argb;
-            n.lastResult = GdipCreatePen1(argb, width, Gdiplus.Unit.UnitWorld, out n.nativePen);
+            n.lastResult = GdipCreatePen1(color.Argb, width, Gdiplus.Unit.UnitWorld, out n.nativePen);
             return n;
         }
 
@@ -777,8 +773,7 @@ namespace CWPFUI
 
         internal static Gdiplus.Status SetPenColor(ref Gdiplus.Pen n, Gdiplus.Color color)
         {
-            uint argb = color.Argb;
-            Gdiplus.Status status = GdipSetPenColor(n.nativePen, argb);
+            Gdiplus.Status status = GdipSetPenColor(n.nativePen, color.Argb);
             if ((status != Gdiplus.Status.Ok))
             {
                 n.lastResult = status;
@@ -874,15 +869,7 @@ namespace CWPFUI
         /// </summary>
         internal static Gdiplus.Status FillRectangle(ref Gdiplus.Graphics n, Gdiplus.Brush brush, Gdiplus.RectF rect)
         {
-            Gdiplus.Status status;
-            float x, y, width, height;
-
-            x = rect.X;
-            y = rect.Y;
-            width = rect.Width;
-            height = rect.Height;
-
-            status = GdipFillRectangle(n.nativeGraphics, brush.nativeBrush, x, y, width, height);
+            Gdiplus.Status status = GdipFillRectangle(n.nativeGraphics, brush.nativeBrush, rect.X, rect.Y, rect.Width, rect.Height);
             if ((status != Gdiplus.Status.Ok))
             {
                 n.lastResult = status;
