@@ -785,7 +785,7 @@ namespace EMWpfUI
             // Passing null for the class makes FindWindow match on the title alone, so any
             // top-level window with this exact title counts.
             result = FindWindow(null, DustName);
-            if (result != new IntPtr(0))
+            if (result != IntPtr.Zero)
             {
                 return false;
             }

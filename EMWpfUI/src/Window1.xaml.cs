@@ -100,8 +100,8 @@ namespace EMWpfUI
             Support.Clone();          
 
             string EMMode1 = "0";
-            RegistryKey keyLenovos = Registry.CurrentUser.OpenSubKey("Software\\Evritra\\Energy Management");
-            EMMode1 = keyLenovos.GetValue("Mode").ToString();
+            RegistryKey keyMode = Registry.CurrentUser.OpenSubKey("Software\\Evritra\\Energy Management");
+            EMMode1 = keyMode.GetValue("Mode").ToString();
 
             // Modes "0" to "3" put the needle at -65, 0, 65 and 120 degrees and disable the button
             // of the current mode. "9" hides the needle and enables all four buttons. Any other
@@ -167,7 +167,7 @@ namespace EMWpfUI
                 RocketTM.Stop();
                 RoctetStart = false;
             }
-            keyLenovos.Close();            
+            keyMode.Close();            
 
             BatteryValueDisplay();
             tm.Tick += new EventHandler(tm_Tick);
@@ -224,7 +224,7 @@ namespace EMWpfUI
         {
             IntPtr hwnd = new IntPtr(0);
             hwnd = FindWindow("EnergyCut_Window", "");
-            SendMessage(hwnd, (int)0x461, new IntPtr(0x03), "");
+            SendMessage(hwnd, 0x461, new IntPtr(0x03), "");
         }
 
         private int _PowerSchemeMode;
@@ -243,8 +243,7 @@ namespace EMWpfUI
         }
         private void SchemeMode(int mode)
         {
-            int i = mode;
-            switch (i)
+            switch (mode)
             {
                 case 1:
                     BicycleButton.IsEnabled = true;
@@ -330,8 +329,8 @@ namespace EMWpfUI
             string EMMode1;
             // Read every half second. OpenSubKey returns null for a missing key and GetValue
             // returns null for a missing value; either one makes this line throw inside the timer.
-            RegistryKey keyLenovos = Registry.CurrentUser.OpenSubKey("Software\\Evritra\\Energy Management");
-            EMMode1 = keyLenovos.GetValue("Mode").ToString();
+            RegistryKey keyMode = Registry.CurrentUser.OpenSubKey("Software\\Evritra\\Energy Management");
+            EMMode1 = keyMode.GetValue("Mode").ToString();
 
             //获取主窗口句柄
             if (BatteryHwnd() && SystemHwnd())
@@ -476,7 +475,7 @@ namespace EMWpfUI
                     }
                 }
             }
-            keyLenovos.Close();
+            keyMode.Close();
             //电池边界
             BatteryValueDisplay();
         }
@@ -487,14 +486,12 @@ namespace EMWpfUI
             // Dragging works only while neither settings window is open.
             if (BatteryHwnd() && SystemHwnd())
             {
-                IInputElement _e = null;
                 // GetPosition(null) is relative to the window. A press reported exactly at (0,0)
                 // is skipped instead of starting DragMove, which throws if the left button is no
                 // longer down.
-                Point _p = Mouse.GetPosition(_e);
+                Point _p = Mouse.GetPosition(null);
                 if (_p.X == 0 && _p.Y == 0)
                 {
-                    _e = null;
                     return;
                 }
                 DragMove();
@@ -512,7 +509,7 @@ namespace EMWpfUI
                 this.Close();
                 IntPtr hwnd = new IntPtr(0);
                 hwnd = FindWindow("EnergyCut_Window", "");
-                SendMessage(hwnd, (int)0x461, new IntPtr(0x01), "");
+                SendMessage(hwnd, 0x461, new IntPtr(0x01), "");
             }
         }
 
@@ -527,7 +524,7 @@ namespace EMWpfUI
                 hwnd = FindWindow(null, "Evritra Energy Management 7.0");
                 // Help is raised only when no window has that title. The event is invoked without
                 // a null check, so the host must subscribe before the button or F1 is used.
-                if (hwnd == (System.IntPtr)0)
+                if (hwnd == IntPtr.Zero)
                     ClickHelpFile();
                 //帮助按钮
             }
@@ -542,7 +539,7 @@ namespace EMWpfUI
             {
                 IntPtr hwnd = new IntPtr(0);
                 hwnd = FindWindow(null, "Evritra Energy Management 7.0");
-                if (hwnd == (System.IntPtr)0)
+                if (hwnd == IntPtr.Zero)
                     ClickHelpFile();
             }
                //帮助按钮
@@ -637,7 +634,7 @@ namespace EMWpfUI
                // The advanced settings dialog opens only when no window with the SYSTEMSETTING
                // title exists. EMShow(true) runs first, so the "Close" buttons are showing while
                // the dialog is up.
-               if (hwnd1 == (System.IntPtr)0)
+               if (hwnd1 == IntPtr.Zero)
                 {
                     EMShow(true);
 
@@ -681,7 +678,7 @@ namespace EMWpfUI
                 BatterySet.Fill = myBrush;
                 IntPtr hwnd = new IntPtr(0);
                 hwnd = FindWindow("EnergyCut_Window", "");
-                SendMessage(hwnd, (int)0x461, new IntPtr(0x03), "");
+                SendMessage(hwnd, 0x461, new IntPtr(0x03), "");
             }
         }
 
@@ -807,7 +804,7 @@ namespace EMWpfUI
             hwnd = FindWindow(null, strTitle);
 
 
-            if (hwnd == (System.IntPtr)0)
+            if (hwnd == IntPtr.Zero)
                 return true;
             else
                 return false;
@@ -823,7 +820,7 @@ namespace EMWpfUI
             hwnd = FindWindow(null, strTitle);
 
 
-            if (hwnd == (System.IntPtr)0)
+            if (hwnd == IntPtr.Zero)
                 return true;
             else
                 return false;
@@ -949,7 +946,7 @@ namespace EMWpfUI
         {
             IntPtr hwnd = new IntPtr(0);
             hwnd = FindWindow("EnergyCut_Window", "");
-            SendMessage(hwnd, (int)0x461, new IntPtr(0x01), "");
+            SendMessage(hwnd, 0x461, new IntPtr(0x01), "");
         }
     }
 }
