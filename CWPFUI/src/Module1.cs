@@ -51,7 +51,7 @@ internal partial class Module1
 		Gdiplus.Status status = GdipDrawImageRectI(*(Gdiplus.GpGraphics**)graphics, nativeImage, x, y, width, height);
 		// On failure the status is also kept in the Graphics object's last-status field, as
 		// Graphics::SetStatus does.
-		if ((int)status != 0)
+		if (status != Gdiplus.Status.Ok)
 		{
 			*(int*)((byte*)graphics + 4) = (int)status;
 			return status;
